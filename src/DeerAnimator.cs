@@ -121,6 +121,7 @@ public class DeerAnimator : MonoBehaviour
 			deerAnim.CrossFade("death");
 			GetComponent<MapMarker>().isActive = false;
 			LevelManager.instance.animalKilled++;
+			GuiManager.instance.monstersKilled++;
 			isDead = true;
 
 			// Animals killed while running in build indices 10 to 12 respawn after 5 seconds; all

@@ -135,6 +135,15 @@ public class GuiManager : MonoBehaviour
 		// Value is a relative step, such as -1 or +1, from the current gun.
 		Int32 GunIndex = gunHanddle.GunIndex + Value;
 		gunHanddle.SwitchGun(GunIndex);
+		// A free or bought gun becomes the saved gun that a level equips; a locked one offers the
+		// buy button.
+		gunPriceOnSelection.text = "" + GunSelection.instance.gunPrices[gunHanddle.GunIndex];
+		bool owned = GunSelection.instance.gunPrices[gunHanddle.GunIndex] == 0 || PlayerPrefs.GetInt("locklevelgun" + gunHanddle.GunIndex) == 1;
+		if (owned)
+		{
+			PlayerPrefs.SetInt("gunIndex", gunHanddle.GunIndex);
+		}
+		buyButton.gameObject.SetActive(!owned);
 	}
 
 	public void BuyGun()
@@ -146,6 +155,7 @@ public class GuiManager : MonoBehaviour
 			PlayerPrefs.SetInt("totalcurrency", (PlayerPrefs.GetInt("totalcurrency") - GunSelection.instance.gunPrices[gunHanddle.GunIndex]));
 			totalCurrencyOnGunSelection.text = "" + PlayerPrefs.GetInt("totalcurrency");
 			PlayerPrefs.SetInt("locklevelgun" + gunHanddle.GunIndex, 1);
+			PlayerPrefs.SetInt("gunIndex", gunHanddle.GunIndex);
 			buyButton.gameObject.SetActive(false);
 		}
 	}

@@ -181,7 +181,7 @@ public class LevelManager : MonoBehaviour
 	{
 		GuiManager.instance.descriptionText.text = "" + levelDescription;
 		GuiManager.instance.totalkillsRequired.text = "" + animalKilled + " / " + killsRequired;
-		GuiManager.instance.totalbodyShotsRequired.text = "" + headShots;
-		GuiManager.instance.totalheadShotsRequired.text = "" + bodyShots;
+		GuiManager.instance.totalbodyShotsRequired.text = "" + bodyShots;
+		GuiManager.instance.totalheadShotsRequired.text = "" + headShots;
 	}
 }
