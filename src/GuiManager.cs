@@ -137,8 +137,9 @@ public class GuiManager : MonoBehaviour
 		gunHanddle.SwitchGun(GunIndex);
 		// A free or bought gun becomes the saved gun that a level equips; a locked one offers the
 		// buy button.
-		gunPriceOnSelection.text = "" + GunSelection.instance.gunPrices[gunHanddle.GunIndex];
-		bool owned = GunSelection.instance.gunPrices[gunHanddle.GunIndex] == 0 || PlayerPrefs.GetInt("locklevelgun" + gunHanddle.GunIndex) == 1;
+		int price = GunSelection.instance.gunPrices[gunHanddle.GunIndex];
+		gunPriceOnSelection.text = "" + price;
+		bool owned = price == 0 || PlayerPrefs.GetInt("locklevelgun" + gunHanddle.GunIndex) == 1;
 		if (owned)
 		{
 			PlayerPrefs.SetInt("gunIndex", gunHanddle.GunIndex);

@@ -31,7 +31,9 @@ public class JobTests : Play
 		Shown(1);
 		Assert.True(SoundManager.instance.ButtonAudioSource.isPlaying);
 		Assert.False(GunSelection.instance.MainCam.activeSelf);
-		Do("key Escape", "GuiManager.OnEquip");
+		Do("key Escape");
+		Shown(0);
+		Do("GuiManager.OnEquip", "key Escape");
 		Shown(2);
 		Assert.True(GunSelection.instance.MainCam.activeSelf);
 		Do("GuiManager.OnAboutUs");
@@ -42,6 +44,9 @@ public class JobTests : Play
 		Shown(0);
 		Assert.Equal(new[] { false, true, false }, Gui.specsPanels.Select(p => p.activeSelf));
 		Do("GuiManager.OnQuit");
+		Assert.True(Engine.quit);
+		Engine.quit = false;
+		Do("key Escape");
 		Assert.True(Engine.quit);
 	}
 

@@ -38,18 +38,6 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void EscapeGoesBackFromSelectionOnlyAndQuitsFromTheMenu()
-	{
-		Start("MainMenu", "GuiManager.OnEquip", "key Escape");
-		Shown(2);
-		Do("GuiManager.OnPlay", "key Escape");
-		Shown(0);
-		Assert.False(Engine.quit);
-		Do("key Escape");
-		Assert.True(Engine.quit);
-	}
-
-	[Fact]
 	public void TheLastRoundFailsTheLevelUnlessTheClipIsInfinite()
 	{
 		PlayerPrefs.SetInt("gunIndex", 2);

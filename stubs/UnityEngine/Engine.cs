@@ -67,10 +67,7 @@ namespace UnityEngine
 			{
 				Guard(input);
 			}
-			foreach (Behaviour behaviour in Behaviours().Where(b => b.isActiveAndEnabled))
-			{
-				Send(behaviour, "Update");
-			}
+			Broadcast("Update");
 			foreach (var timer in timers.ToArray())
 			{
 				if (!timer.owner || timer.ready())
