@@ -89,9 +89,10 @@ public class GunHanddle : MonoBehaviour
 				{
 					LevelManager.instance.bodyShots++;
 				}
-				if (deer.GetComponent<RandomlyActivate>())
+				RandomlyActivate sounds = deer.GetComponent<RandomlyActivate>();
+				if (sounds)
 				{
-					deer.GetComponent<RandomlyActivate>().HitSound();
+					sounds.HitSound();
 				}
 				deer.Death();
 			}
