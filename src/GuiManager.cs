@@ -479,8 +479,8 @@ public class GuiManager : MonoBehaviour
         // isLoading is set.
         SetUiPanels(11);
 		Debug.Log("in LOAD LEVEL");
-        yield return loadingProgress;
 		AdsManager.instance.showInterstitial();
+        yield return loadingProgress;
     }
     IEnumerator ActivateAnimal()
 	{

@@ -67,6 +67,6 @@ public class NavigationScript : MonoBehaviour
 
 	public void LookAtPlayer()
 	{
-		gameObject.transform.LookAt(target.transform, target.transform.position);
+		gameObject.transform.LookAt(target.transform);
 	}
 }

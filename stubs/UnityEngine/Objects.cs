@@ -204,8 +204,6 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) => forward = (target.position - position).normalized;
-
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target);
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
