@@ -108,6 +108,13 @@ namespace UnityEngine
 
 		internal static void Schedule(Object owner, Func<bool> ready, Action act) => timers.Add((owner, ready, act));
 
+		/// <summary>Ready once that many seconds of scaled time have passed.</summary>
+		internal static Func<bool> After(float seconds)
+		{
+			float at = Time.time + seconds;
+			return () => Time.time >= at;
+		}
+
 		internal static void Send(Component component, string message, params object[] args)
 		{
 			MethodInfo method = component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -17,8 +17,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t = 0f)
 		{
-			float at = Time.time + t;
-			Engine.Schedule(obj, () => Time.time >= at, obj.Remove);
+			Engine.Schedule(obj, Engine.After(t), obj.Remove);
 		}
 
 		internal virtual void Remove() => destroyed = true;
@@ -135,8 +134,7 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time)
 		{
-			float at = Time.time + time;
-			Engine.Schedule(this, () => Time.time >= at, () => Engine.Send(this, methodName));
+			Engine.Schedule(this, Engine.After(time), () => Engine.Send(this, methodName));
 		}
 
 		public void StartCoroutine(string methodName, object value = null)
@@ -156,8 +154,7 @@ namespace UnityEngine
 			Func<bool> ready = () => Engine.frame > frame;
 			if (routine.Current is WaitForSeconds wait)
 			{
-				float at = Time.time + wait.seconds;
-				ready = () => Time.time >= at;
+				ready = Engine.After(wait.seconds);
 			}
 			else if (routine.Current is AsyncOperation load)
 			{
