@@ -115,8 +115,6 @@ namespace UnityEngine
 
 		public string tag => gameObject.tag;
 
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
