@@ -86,8 +86,7 @@ public class GuiManager : MonoBehaviour
 		totalCurrencyOnMenu.text = "" + PlayerPrefs.GetInt("totalcurrency");
 		totalCurrencyOnGunSelection.text = "" + PlayerPrefs.GetInt("totalcurrency");
 		adCounter = 0;
-		string todayDate = DateTime.Now.ToString();
-		Debug.Log("Time " + todayDate);
+		Debug.Log("Time " + DateTime.Now);
 		RunFalse();
 		Invoke("DisableHint", 10f);
 		PlayerPrefs.SetInt("gamestart", 1);
