@@ -262,9 +262,9 @@ public class GuiManager : MonoBehaviour
 	{
 		StartCoroutine("LevelLoad", name);
 	}
-	public void LoadLevel(Int32 name)
+	public void LoadLevel(Int32 levelNo)
 	{
-		StartCoroutine("LevelLoad", "Level" + name);
+		StartCoroutine("LevelLoad", "Level" + levelNo);
 	}
 
 	public void Zoom()
