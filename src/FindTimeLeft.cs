@@ -43,7 +43,7 @@ public class FindTimeLeft : MonoBehaviour
 		dateMinute = System.DateTime.Now.Minute;
 
 		int HSeconds;
-		int HInMin = 0;
+		int hoursLeft = 0;
 
 		if (dateHour <= time)
 		{
@@ -52,22 +52,22 @@ public class FindTimeLeft : MonoBehaviour
 		else
 		{
 			// Past the target hour the count wraps through midnight.
-			HSeconds = (time) + 24 - (dateHour);
+			HSeconds = time + 24 - dateHour;
 		}
 
 		Debug.Log("Hour Left " + HSeconds * 3600 + " Min Left " + (60 - dateMinute) * 60);
 
 		finalTimeInSeconds = HSeconds = (HSeconds * 3600) + ((60 - dateMinute) * 60);
 
-		float tempt = HSeconds / 60;
+		float minutesLeft = HSeconds / 60;
 
-		while (tempt > 60)
+		while (minutesLeft > 60)
 		{
-			HInMin++;
-			tempt = tempt - 60;
+			hoursLeft++;
+			minutesLeft = minutesLeft - 60;
 		}
 
-		Debug.Log(":: Hours Left " + HInMin + " Min Left " + tempt + " ::");
+		Debug.Log(":: Hours Left " + hoursLeft + " Min Left " + minutesLeft + " ::");
 
 		return finalTimeInSeconds;
 	}
