@@ -41,7 +41,7 @@ public class LevelManager : MonoBehaviour
 	{
 		Debug.Log("UnlockedLevel " + PlayerPrefs.GetInt("unlockedlevel"));
 		// The starting timer value is kept as the full length of the time bar.
-		levelTimeAvailable = levelTimer; //get time available before level timer starts decementing
+		levelTimeAvailable = levelTimer;
 		ResetLevelButtons();
 		isLevelCompleted = false;
 		onceFlag = true;
