@@ -100,7 +100,7 @@ namespace UnityEngine
 
 		internal override void Remove()
 		{
-			destroyed = true;
+			base.Remove();
 			Engine.objects.Remove(this);
 			components.ForEach(c => c.destroyed = true);
 			transform.children.ToList().ForEach(c => c.gameObject.Remove());
